@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>
 /// Descending boss. It wakes when it is more than 20 units above the player and acts only while the

@@ -255,9 +255,9 @@ public class Event_System : MonoBehaviour {
 					// The multiplier runs 1, 1.8, 2.8, 3.8, so with a base of 300 on level 1 the
 					// second item costs 540.
 					ItemPrice_Times += ItemPrice_Times > 1 ? 1 : 0.8f;
-					// Unlike Start, this recompute ignores the level 10 flat price and uses the
-					// per-level formula.
-					ItemPrice = Mathf.CeilToInt ((int.Parse (doc.SelectSingleNode ("root").SelectSingleNode ("Item_Price").InnerText) + ((Level_Manager.Level - 1) * 100)) * ItemPrice_Times);
+					// As in Start, level 10 keeps the flat base plus 500 and other levels add 100 per
+					// level.
+					ItemPrice = Mathf.CeilToInt ((int.Parse (doc.SelectSingleNode ("root").SelectSingleNode ("Item_Price").InnerText) + (Level_Manager.Level == 10 ? 500 : (Level_Manager.Level - 1) * 100)) * ItemPrice_Times);
 					ComponentGetter.HayUI.GemKoRe_Refresh ();
 					Des_Text.text = "sold out";
 					Shop_Trigger.SetTrigger ("Buy");

@@ -165,7 +165,7 @@ public class Gem_Bouncing : MonoBehaviour {
 				{
 					Prev_V.y = 8f;
 				}
-				if (Prev_V.y > -3f)
+				else if (Prev_V.y > -3f)
 				{
 					Prev_V.y = 3f;
 				}  else

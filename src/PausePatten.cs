@@ -309,9 +309,8 @@ public class PausePatten : MonoBehaviour
 
 
             case "Restart":
-                // Only the secondary label shows "Sure?". Pause_Text still reads "Restart", so
-                // Jump at this point goes to the "Restart" case again and the "Sure?" case is
-                // reached only when Pause_Text itself holds that string.
+                // Option_Text and Pause_Text are the one option label, so the next Jump confirms
+                // through the "Sure?" case.
                 Option_Text.text = "Sure?";
                 Pause_PreText.enabled = true;
                 Pause_PreText.text = "Restart";

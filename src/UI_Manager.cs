@@ -134,7 +134,7 @@ public class UI_Manager : MonoBehaviour
         Now_UI.GemKoRe.text = string.Empty;
         // Zero-pads to four digits. 5 shows as "0005" and 42 as "0042". From 10000 upward no zeros
         // are added.
-        while (Temp * 0.1f > 1)
+        while (Temp * 0.1f >= 1)
         {
             TempInt += 1;
             Temp *= 0.1f;

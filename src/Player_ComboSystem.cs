@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Player_ComboSystem : MonoBehaviour
+{
+    public static int Combo_Count;
+}
