@@ -32,17 +32,9 @@ public class Player_Muteki : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// A hurt also flashes the screen.
-    /// </summary>
     public void MutekiTrigger(bool Is_Hurt)
     {
         Muteki_ING = true;
         Muteki_Time = 0;
-
-        if (Is_Hurt)
-        {
-            ComponentGetter.HayUI.ScreenLight_Refresh(true);
-        }
     }
 }

@@ -33,8 +33,7 @@ namespace UnityEngine
         /// <summary>Removes the scene that is there, builds the next one, then wakes every active behaviour in creation order.</summary>
         public static void Load(Action build)
         {
-            foreach (GameObject g in objects) g.destroyed = true;
-            objects.Clear();
+            objects.ToList().ForEach(Erase);
             coroutines.Clear();
             invokes.Clear();
             pendingDestroy.Clear();
@@ -77,11 +76,11 @@ namespace UnityEngine
                 fixedTime -= Time.fixedDeltaTime;
                 float dt = Time.deltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Call("FixedUpdate");
+                Broadcast("FixedUpdate");
                 Time.deltaTime = dt;
             }
 
-            Call("Update");
+            Broadcast("Update");
 
             foreach (Coroutine c in coroutines.ToList())
             {
@@ -101,7 +100,7 @@ namespace UnityEngine
                 a.time += (a.updateMode == AnimatorUpdateMode.UnscaledTime ? unscaled : Time.deltaTime) * a.speed;
             foreach (AudioSource a in Live<AudioSource>().Where(a => a.playing)) a.time += unscaled;
 
-            Call("OnRenderObject");
+            Broadcast("OnRenderObject");
 
             foreach (Coroutine c in coroutines.Where(c => c.wait is WaitForEndOfFrame).ToList())
                 if (Alive(c)) c.Step();
@@ -120,12 +119,7 @@ namespace UnityEngine
                 if (o is GameObject g)
                 {
                     if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
-                    foreach (GameObject d in g.Hierarchy().ToList())
-                    {
-                        d.destroyed = d.transform.destroyed = true;
-                        d.components.ForEach(x => x.destroyed = true);
-                        objects.Remove(d);
-                    }
+                    g.Hierarchy().ToList().ForEach(Erase);
                 }
                 else if (o is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; }
             }
@@ -137,11 +131,18 @@ namespace UnityEngine
             keys.Clear();
         }
 
+        static void Erase(GameObject g)
+        {
+            g.destroyed = g.transform.destroyed = true;
+            g.components.ForEach(c => c.destroyed = true);
+            objects.Remove(g);
+        }
+
         static bool Alive(Coroutine c) { return !c.done && !c.owner.gameObject.destroyed && c.owner.gameObject.activeInHierarchy; }
 
         static List<T> Live<T>() { return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList(); }
 
-        static void Call(string message)
+        static void Broadcast(string message)
         {
             foreach (Behaviour b in Live<Behaviour>().Where(b => b.started))
                 if (b.isActiveAndEnabled && !b.gameObject.destroyed) Send(b, message);
@@ -163,9 +164,14 @@ namespace UnityEngine
         internal static void Send(Behaviour b, string message)
         {
             MethodInfo m = Method(b.GetType(), message);
-            if (m == null) return;
-            try { m.Invoke(b, null); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            if (m != null) Call(m, b, null);
+        }
+
+        /// <summary>Invokes m, throwing the script's own exception rather than the reflection wrapper.</summary>
+        internal static object Call(MethodInfo m, object target, object[] args)
+        {
+            try { return m.Invoke(target, args); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
         /// <summary>Awake, then at once OnEnable when enabled, as Unity does for an object that becomes active.</summary>

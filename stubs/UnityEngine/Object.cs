@@ -99,7 +99,7 @@ namespace UnityEngine
                 MethodInfo m = Host.Method(b.GetType(), methodName);
                 if (m == null) continue;
                 received = true;
-                object result = m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
+                object result = Host.Call(m, b, m.GetParameters().Length == 0 ? null : new[] { value });
                 if (result is IEnumerator routine) b.StartCoroutine(routine, methodName);
             }
             if (!received) Host.Out("error: SendMessage " + methodName + " has no receiver on " + name);
@@ -149,7 +149,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)Host.Method(GetType(), methodName).Invoke(this, null), methodName);
+            return StartCoroutine((IEnumerator)Host.Call(Host.Method(GetType(), methodName), this, null), methodName);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
