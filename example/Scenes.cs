@@ -141,7 +141,7 @@ public static class Scenes
         follow.Smooth_ReturnTime_Full = 0.5f;
         cameraObject.AddComponent<Snapshot>();
 
-        Canvas(counter);
+        Canvas();
         StartShelter(counter);
         Shelters();
         Level();
@@ -171,7 +171,7 @@ public static class Scenes
         };
     }
 
-    static void Canvas(Score_Counter counter)
+    static void Canvas()
     {
         GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
         Transform c = canvas.transform;
@@ -267,15 +267,10 @@ public static class Scenes
         endless.SE_SkillThunder = Clip("SE_SkillThunder");
 
         LevelStarter starter = Add<LevelStarter>("LevelStarter", start);
-        starter.Canvas_ANIME = GameObjectAnimator("Canvas");
+        starter.Canvas_ANIME = Host.Find("Canvas").GetComponent<Animator>();
         starter.SC = counter;
         starter.Start_Shelter = start;
         starter.LevelHint = Host.Find("Hint").GetComponent<Text>();
-    }
-
-    static Animator GameObjectAnimator(string name)
-    {
-        return Host.Find(name).GetComponent<Animator>();
     }
 
     static Event_System Event(string name, GameObject parent, bool fire)

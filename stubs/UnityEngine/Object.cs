@@ -59,8 +59,6 @@ namespace UnityEngine
             foreach (Type t in components.Where(t => t != typeof(RectTransform))) AddComponent(t);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         /// <summary>The first active object of that name.</summary>
         public static GameObject Find(string name) { return Host.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
         public bool activeSelf { get { return active; } }
@@ -120,7 +118,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public bool CompareTag(string tag) { return owner.CompareTag(tag); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
