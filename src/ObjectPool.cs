@@ -11,22 +11,13 @@ public class ObjectPool : MonoBehaviour
 
     public GameObject GetOne(Vector3 Position, Quaternion Rotation, Vector3 Scale)
     {
-        GameObject One;
+        GameObject One = Pool.Count > 0 ? Pool[0] : Instantiate(Prefab, Position, Rotation);
 
-        if (Pool.Count > 0)
-        {
-            One = Pool[0];
-            Pool.RemoveAt(0);
-            One.transform.position = Position;
-            One.transform.rotation = Rotation;
-            One.transform.localScale = Scale;
-            One.SetActive(true);
-        }
-        else
-        {
-            One = Instantiate(Prefab, Position, Rotation);
-            One.transform.localScale = Scale;
-        }
+        Pool.Remove(One);
+        One.transform.position = Position;
+        One.transform.rotation = Rotation;
+        One.transform.localScale = Scale;
+        One.SetActive(true);
 
         return One;
     }
