@@ -192,7 +192,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutines(GameObject root)
+        /// <summary>Ends the coroutines of behaviours whose object is no longer active.</summary>
+        internal static void StopInactiveCoroutines()
         {
             foreach (Coroutine c in coroutines.Where(c => !c.owner.gameObject.activeInHierarchy)) c.done = true;
         }

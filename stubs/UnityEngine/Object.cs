@@ -79,7 +79,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             active = value;
             if (!was && activeInHierarchy) Host.WakeAll(this);
-            if (was && !activeInHierarchy) Host.StopCoroutines(this);
+            if (was && !activeInHierarchy) Host.StopInactiveCoroutines();
         }
 
         /// <summary>Calls the named method, private ones too, on every behaviour of this object; one that returns IEnumerator runs as a coroutine.</summary>

@@ -70,9 +70,16 @@ namespace UnityEngine
             if (file != null) System.IO.File.WriteAllText(file, JsonSerializer.Serialize(store));
         }
 
+        static void Remove(string key)
+        {
+            store.Ints.Remove(key);
+            store.Floats.Remove(key);
+            store.Strings.Remove(key);
+        }
+
         static void Set<T>(Dictionary<string, T> into, string key, T value)
         {
-            DeleteKey(key);
+            Remove(key);
             into[key] = value;
             Save();
         }
@@ -87,9 +94,7 @@ namespace UnityEngine
 
         public static void DeleteKey(string key)
         {
-            store.Ints.Remove(key);
-            store.Floats.Remove(key);
-            store.Strings.Remove(key);
+            Remove(key);
             Save();
         }
 
