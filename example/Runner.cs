@@ -2,6 +2,7 @@
 // animation events that Unity would, and runs one frame after each command.
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 public static class Runner
@@ -57,6 +58,17 @@ public static class Runner
             case "activate":
                 Find(w[1]).SetActive(true);
                 break;
+            case "set":
+                // What the level generator and the player's combat, skills and story would set.
+                string[] member = w[1].Split('.');
+                FieldInfo field = typeof(Level_Manager).Assembly.GetType(member[0])?.GetField(member[1], BindingFlags.Public | BindingFlags.Static) ?? throw new ArgumentException("no static field " + w[1]);
+                field.SetValue(null, Convert.ChangeType(w[2], field.FieldType, CultureInfo.InvariantCulture));
+                break;
+            case "show":
+                GameObject shown = GameObject.Find(w[1]) ?? Find(w[1]);
+                SpriteRenderer sr = shown.GetComponent<SpriteRenderer>();
+                Host.Out(shown.name + ": at " + shown.transform.position + ", scale " + shown.transform.localScale + (sr == null ? "" : ", colour " + sr.color));
+                return;
             case "wait":
                 Host.Run(Number(w[1]));
                 return;

@@ -67,12 +67,13 @@ public static class Scenes
         return Obj(name, prefabs.transform);
     }
 
-    static void Sound(string[] bgm)
+    static SoundManger Sound(string[] bgm)
     {
         SoundManger sm = Add<SoundManger>("SoundManger");
         sm.AudioSource_SE = Add<AudioSource>("SE", sm);
         sm.AudioSource_BGM = Add<AudioSource>("BGM", sm);
         sm.BgmDachi = bgm.Select(Clip).ToArray();
+        return sm;
     }
 
     public static void MainScene()
@@ -85,7 +86,10 @@ public static class Scenes
         lm.Selled_4Test = new bool[13];
         lm.Partical_GameClear = Off(Obj("Partical_GameClear", lm));
 
-        Sound(new[] { "BGM_Shelter", "BGM_Level", "BGM_2", "BGM_Boss" });
+        // The start shelter's music plays on awake.
+        SoundManger sound = Sound(new[] { "BGM_Shelter", "BGM_Level", "BGM_2", "BGM_Boss" });
+        sound.AudioSource_BGM.clip = sound.BgmDachi[0];
+        sound.AudioSource_BGM.Play();
 
         Shop_Manager shop = Add<Shop_Manager>("Shop_Manager");
         shop.Selling_Sprites = Arts("Item", 13);
@@ -328,10 +332,14 @@ public static class Scenes
         platformPad.Bounc_Force = 15;
         platformPad.Is_Platform = true;
 
-        Chase_Platform chase = Add<Chase_Platform>("Chase_Platform", null, -20, 27);
-        chase.Distance = 3;
-        chase.Pon_Force = 8;
-        chase.Pon_Force_X = 2;
+        foreach (bool save in new[] { false, true })
+        {
+            Chase_Platform chase = Add<Chase_Platform>(save ? "Chase_Platform_Save" : "Chase_Platform", null, save ? -22 : -20, 27);
+            chase.Distance = 3;
+            chase.Pon_Force = 8;
+            chase.Pon_Force_X = 2;
+            chase.Save = save;
+        }
 
         GameObject gem = Obj("Gem", null, -10, 27);
         gem.tag = "GEM";
@@ -419,6 +427,7 @@ public static class Scenes
         Effect_PutBack effect = Add<Effect_PutBack>("Effect", effects);
         effect.Namae = "SwimmingPool_EffectSlash";
         effect.gameObject.AddComponent<Destroy>();
+        Add<Destroy>("Effect_Rooted", Obj("Effect_Root", null, -14, 27)).Need_Root = true;
 
         GameObject test = Obj("Test", null, -14, 29);
         test.AddComponent<SpriteRenderer>();

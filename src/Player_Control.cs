@@ -36,7 +36,7 @@ public class Player_Control : MonoBehaviour
 
     public void HP_Change(int How_Much)
     {
-        Player_Status.Player_HP = Mathf.Min(Player_Status.Player_HP + How_Much, Player_Status.Player_HP_Max);
+        Player_Status.Player_HP = Mathf.Clamp(Player_Status.Player_HP + How_Much, 0, Player_Status.Player_HP_Max);
         ComponentGetter.HayUI.HP_Refresh();
     }
 }

@@ -35,8 +35,9 @@ public class InterfaceTests : Play
         Assert.Equal("3/5", hud.HP_Text.text);
         Assert.Equal(0.6f, hud.HP_Image.fillAmount, 4);
         Assert.False(Player_Control.Player_Die);
-        ComponentGetter.PC.HP_Change(-3);
+        ComponentGetter.PC.HP_Change(-4);
         Assert.True(Player_Control.Player_Die);
+        Assert.Equal("0/5", hud.HP_Text.text);
     }
 
     [Fact]

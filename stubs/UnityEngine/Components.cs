@@ -54,10 +54,16 @@ namespace UnityEngine
             Host.Out(this.name + ": trigger " + name);
         }
 
-        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetBool(string name, bool value) { if (GetBool(name) != value) Set(name, value); }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { if (GetInteger(name) != value) Set(name, value); }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
+
+        void Set(string name, object value)
+        {
+            parameters[name] = value;
+            Host.Out(this.name + ": " + name + " = " + value.ToString().ToLowerInvariant());
+        }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
