@@ -68,7 +68,7 @@ public static class Runner
                 GameObject shown = GameObject.Find(w[1]) ?? Find(w[1]);
                 SpriteRenderer sr = shown.GetComponent<SpriteRenderer>();
                 Host.Out(shown.name + ": at " + shown.transform.position + ", scale " + shown.transform.localScale + (sr == null ? "" : ", colour " + sr.color));
-                return;
+                break;
             case "wait":
                 Host.Run(Number(w[1]));
                 return;
