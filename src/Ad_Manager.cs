@@ -109,6 +109,8 @@ public class Ad_Manager : MonoBehaviour
                 Switch_Collider4Player(true);
                 Is_Ading = true;
                 Select_Int = 0;
+                // Read again on every opening: another shrine may have spent or added keys.
+                Key_Have = PlayerPrefs.GetInt("KeyHave", 0);
                 PrintTextS();
                 Text.enabled = false;
 

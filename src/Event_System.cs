@@ -35,6 +35,7 @@ public class Event_System : MonoBehaviour {
 	public static int		   Selled_HowMuch;
 	public int[]				SellingItem = new int[3] { 111, 222, 333 };
 	public int				  Draw_Times;
+	public bool				 TriggerED;
 	XmlDocument doc = new XmlDocument ();
 	bool FirstTimeBuy = true;
 	void Start () {
@@ -119,6 +120,7 @@ public class Event_System : MonoBehaviour {
 			SR.enabled = true;
 			Text.enabled = true;
 			Player_Control.Event_Trigger = true;
+			TriggerED = true;
 		}
 	}
 	void OnTriggerExit2D (Collider2D COL)
@@ -128,6 +130,7 @@ public class Event_System : MonoBehaviour {
 			SR.enabled = false;
 			Text.enabled = false;
 			Player_Control.Event_Trigger = false;
+			TriggerED = false;
 		}
 	}
 	// Update is called once per frame
@@ -136,7 +139,8 @@ public class Event_System : MonoBehaviour {
 		{
 			Text.enabled = false;
 		}
-		if ((CrossPlatformInputManager.GetButtonDown ("Jump") && Player_Control.Event_Trigger))
+		// Event_Trigger is shared by every trigger, so a shelter answers only while its own is entered.
+		if ((CrossPlatformInputManager.GetButtonDown ("Jump") && Player_Control.Event_Trigger && TriggerED))
 		{
 			// Sets the player's x scale to the shelter's x scale so the player faces the same way
 			// as the shelter.
@@ -150,7 +154,7 @@ public class Event_System : MonoBehaviour {
 				Shop ();
 			}
 		}
-		if (Shopping)
+		if (Shopping && TriggerED)
 		{
 			if (CrossPlatformInputManager.GetButtonDown ("Left"))
 			{

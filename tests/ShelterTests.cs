@@ -45,8 +45,10 @@ public class ShelterTests : Play
         Player_Status.Gem_Have = 1500;
         ComponentGetter.PC.HP_Change(-2);
 
-        Do("enter Shop", "Jump");
+        // The campfire's shelter is active too, but only the shop, whose trigger is entered, answers.
+        Do("enter Fire_Enter", "enter Shop", "Jump");
         Assert.True(Event_System.Shopping);
+        Assert.False(Event_System.Resting);
         Assert.Equal("Heart  <color=white><size=30>500SMax HP +2</size></color>", shop.Des_Text.text);
         Do("Jump");
         Assert.Equal(1000, Player_Status.Gem_Have);

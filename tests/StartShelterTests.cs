@@ -24,6 +24,7 @@ public class StartShelterTests : Play
     {
         Load();
         Ad_Manager shrine = Get<Ad_Manager>("Shrine");
+        Ad_Manager other = UnityEngine.Object.Instantiate(shrine.gameObject, new Vector3(-30, 27, 0), Quaternion.identity).GetComponent<Ad_Manager>();
         TextMesh des = Get<TextMesh>("Text_Des");
         Do("Jump", "enter Shrine", "Jump");
         Assert.True(Ad_Manager.Is_Ading);
@@ -58,6 +59,11 @@ public class StartShelterTests : Play
 
         Do("Jump", "Right", "Right", "Right", "Jump");
         Assert.False(Ad_Manager.Is_Ading);
+
+        // Another shrine in the scene shows and spends the saved count, not the one it read at Start.
+        Do("exit Shrine", "enter Shrine(Clone)", "Jump");
+        Assert.Equal(5, other.Key_Have);
+        Assert.Equal("have: <color=white>5</color>", Get<TextMesh>("Text_Have").text);
 
         Load();
         Assert.Equal(5, Get<Ad_Manager>("Shrine").Key_Have);
