@@ -297,8 +297,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Two shelters, one with the shop and one with the campfire: Event_System answers any Jump
-    /// while Event_Trigger is set, so the two must not be active at once.
+    /// Two shelters, one with the shop and one with the campfire.
     /// </summary>
     static void Shelters()
     {
@@ -409,7 +408,7 @@ public static class Scenes
         BossHoriz horiz = Add<BossHoriz>("BossHoriz", null, 100, 27);
         horiz.ANIME = horiz.gameObject.AddComponent<Animator>();
         horiz.Tantaccal = Prefab("Tentacle");
-        horiz.Action_Time_Full = 1;
+        horiz.Action_Time_Full = 2;
         horiz.Speed_Move = 2;
         horiz.Tantaccal_Left_4Test = 3;
         horiz.SE_Charge = Clip("SE_HorizCharge");

@@ -185,7 +185,7 @@ public class Boss : MonoBehaviour {
                                         Cannon_Start[i] = false;
                                         Cannon_Timer[i] = 0;
 
-                                        if (i == 3)
+                                        if (i == Cannon_Order[2])
                                         {
 
                                             Shooting = false;

@@ -56,8 +56,8 @@ public class BossHoriz : MonoBehaviour {
             if(Action_Time >= Action_Time_Full)
             {
 
-                Do_What();
                 Action_Time = 0;
+                Do_What();
 
             }
 

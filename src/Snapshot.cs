@@ -48,6 +48,7 @@ public class Snapshot : MonoBehaviour
 				bytes = snapShot.EncodeToJPG();
 				break;
 		}
+		Destroy(snapShot);
 		//儲存圖片(檔名)
 		if (Directory.Exists(path))
 		{

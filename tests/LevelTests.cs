@@ -172,7 +172,7 @@ public class LevelTests : Play
     {
         Load();
         BossHoriz boss = Get<BossHoriz>("BossHoriz");
-        Do("activate BossHoriz", "anim BossHoriz Chase", "wait 1.1");
+        Do("activate BossHoriz", "anim BossHoriz Chase", "wait 2.1");
         Assert.True(Level_Manager.BossBattle);
         Assert.Equal(2, boss.ANIME.GetInteger("AttackLocation"));
 

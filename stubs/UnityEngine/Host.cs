@@ -122,6 +122,7 @@ namespace UnityEngine
                     g.Hierarchy().ToList().ForEach(Erase);
                 }
                 else if (o is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; }
+                else o.destroyed = true;
             }
             pendingDestroy.Clear();
             coroutines.RemoveAll(c => !Alive(c));
