@@ -41,7 +41,7 @@ public class EndlessModeManager : MonoBehaviour
         Instance = this;
 
         // A stored value of 1 means on; any other value or a missing key means off.
-        Is_EndlessMode = (PlayerPrefs.GetInt("Is_EndlessMode") == 1) ? true : false;
+        Is_EndlessMode = PlayerPrefs.GetInt("Is_EndlessMode") == 1;
 
         CheckSwitch();
 

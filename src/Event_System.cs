@@ -44,8 +44,7 @@ public class Event_System : MonoBehaviour {
 		{
 			// The shop XML supplies the base price plus item names and descriptions, looked up by
 			// nodes named "a" followed by the item index.
-			string text = Resources.Load<TextAsset> ("Xmls/Shop").text;
-			doc.LoadXml (text);
+			doc.LoadXml (Resources.Load<TextAsset> ("Xmls/Shop").text);
 			// Level 10 is priced flat at base plus 500; other levels add 100 per level above 1, so
 			// level 3 costs base plus 200.
 			if (Level_Manager.Level == 10) {
@@ -144,8 +143,7 @@ public class Event_System : MonoBehaviour {
 		{
 			// Sets the player's x scale to the shelter's x scale so the player faces the same way
 			// as the shelter.
-			Vector3 Scale = new Vector3 (My_Transform.localScale.x, Player_Control.PlayerTransform.localScale.y, 1);
-			Player_Control.PlayerTransform.localScale = Scale;
+			Player_Control.PlayerTransform.localScale = new Vector3 (My_Transform.localScale.x, Player_Control.PlayerTransform.localScale.y, 1);
 			if (Is_Fire)
 			{
 				Rest ();

@@ -29,8 +29,7 @@ public class Kaban_Chan : MonoBehaviour
 		// Only the quick save is cleared on start, so purchases saved to "QuickSave" last for the
 		// current visit only and the persistent data comes from "MainSave".
 		PlayerPrefs.DeleteKey ("QuickSave");
-		string xmlText = Resources.Load<TextAsset> ("Xmls/Shop").text;
-		doc.LoadXml (xmlText);
+		doc.LoadXml (Resources.Load<TextAsset> ("Xmls/Shop").text);
 		// With no main save yet, the fresh GameSave from the field initializer is used.
 		if (PlayerPrefs.GetString ("MainSave") != "") {
 			sav = ToolBox.DoLoad ("MainSave");

@@ -13,8 +13,7 @@ public class LevelStarter : MonoBehaviour {
 			// An existing quick save is promoted to the main save when the level starts.
 			if (PlayerPrefs.GetString ("QuickSave") != string.Empty)
 			{
-				GameSave _QuickSave = ToolBox.DoLoad ("QuickSave");
-				ToolBox.DoSave ("MainSave", _QuickSave);
+				ToolBox.DoSave ("MainSave", ToolBox.DoLoad ("QuickSave"));
 			}
 			Canvas_ANIME.Play ("LevelStart");
 			SC.Start_CountTime = true;

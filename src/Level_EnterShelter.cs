@@ -37,7 +37,7 @@ public class Level_EnterShelter : MonoBehaviour {
 				Main_Camera.SetActive (false);
 				Shelter_Camera.SetActive (true);
 				Event.SetActive (true);
-				UI_Manager.is_InTheStartShelter = Is_Start ? true : false;
+				UI_Manager.is_InTheStartShelter = Is_Start;
 				SoundManger.Instance.AudioSource_BGM.clip = SoundManger.Instance.BgmDachi [0];
 				// Shelter music resumes where it last stopped; leaving stores that time.
 				SoundManger.Instance.AudioSource_BGM.time = SoundManger.Instance.ShelterBGM_PlayTime;
@@ -48,7 +48,7 @@ public class Level_EnterShelter : MonoBehaviour {
 				Main_Camera.SetActive (true);
 				Shelter_Camera.SetActive (false);
 				Event.SetActive (false);
-				UI_Manager.is_InTheStartShelter = Is_Start ? false : true;
+				UI_Manager.is_InTheStartShelter = !Is_Start;
 				// On the first exit of a run, the main camera and follow component are enabled;
 				// Level_Manager resets Is_First.
 				if (Is_First)

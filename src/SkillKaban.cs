@@ -39,7 +39,7 @@ public class SkillKaban : MonoBehaviour
     void Start()
     {
         // The flag is stored as an int, where 1 means a new skill is waiting to be seen.
-        Is_GotNewSkill = PlayerPrefs.GetInt("Is_GotNewSkill") == 1 ? true : false;
+        Is_GotNewSkill = PlayerPrefs.GetInt("Is_GotNewSkill") == 1;
 
         // Only the presence of "First" is checked. Its absence marks a first run, which shows the
         // "Skill(New!)" prompt.
@@ -51,8 +51,7 @@ public class SkillKaban : MonoBehaviour
         }
 
         SkillTrigger_Transform = SkillTrigger_Sprite.gameObject.transform;
-        string TempString = Resources.Load<TextAsset>("Xmls/Skill").text;
-        doc.LoadXml(TempString);
+        doc.LoadXml(Resources.Load<TextAsset>("Xmls/Skill").text);
 
         if (Is_GotNewSkill)
         {

@@ -30,11 +30,9 @@ public class Snapshot : MonoBehaviour
 	{
 		// Files go to Application.dataPath/Snapshots, which is created when missing.
 		path = Application.dataPath + "/Snapshots/";
-		int resWidthN = Screen.width;
-		int resHeightN = Screen.height;
-		Texture2D snapShot = new Texture2D(resWidthN, resHeightN);
+		Texture2D snapShot = new Texture2D(Screen.width, Screen.height);
 		//讀取畫面所有像素 ReadPixels(擷取範圍,起始座標x,y)
-		snapShot.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
+		snapShot.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
 		snapShot.Apply();
 		//把Texture2D轉換為byte
 		byte[] bytes = new byte[0];

@@ -41,8 +41,7 @@ public class SoundManger : MonoBehaviour {
     /// </summary>
     public void BGM_Change(int Which)
     {
-        IEnumerator Test = ChangeBGM(BgmDachi[Which]);
-        StartCoroutine(Test);
+        StartCoroutine(ChangeBGM(BgmDachi[Which]));
         
     }
 

@@ -39,10 +39,10 @@ public class ToolBox : MonoBehaviour
     {
         return new DailyTime()
         {
-            Year = int.Parse(DT.Year.ToString()),
-            Month = int.Parse(DT.Month.ToString()),
-            Day = int.Parse(DT.Day.ToString()),
-            Hour = int.Parse(DT.Hour.ToString())
+            Year = DT.Year,
+            Month = DT.Month,
+            Day = DT.Day,
+            Hour = DT.Hour
         };
     }
 

@@ -93,7 +93,7 @@ public class UI_Manager : MonoBehaviour
 
         Now_UI.HP_Text_Inside.text = Now_UI.HP_Text.text;
         // The float cast keeps the fraction, so 30/40 gives 0.75.
-        Now_UI.HP_Image.fillAmount = (float)Player_Status.Player_HP / (float)Player_Status.Player_HP_Max;
+        Now_UI.HP_Image.fillAmount = (float)Player_Status.Player_HP / Player_Status.Player_HP_Max;
 
         // HP at or below zero only sets the death flag, through End.
         if (Player_Status.Player_HP <= 0)
@@ -124,7 +124,7 @@ public class UI_Manager : MonoBehaviour
         Now_UI.AttackTime_Text.text = string.Empty + Player_Control.Bullet_Count;
 
         Now_UI.AttackTime_Text_Inside.text = Now_UI.AttackTime_Text.text;
-        Now_UI.AttackTime_Image.fillAmount = (float)Player_Control.Bullet_Count / (float)Player_Control.Bullet_Max;
+        Now_UI.AttackTime_Image.fillAmount = (float)Player_Control.Bullet_Count / Player_Control.Bullet_Max;
     }
 
     public void GemKoRe_Refresh()
