@@ -89,13 +89,13 @@ public class BossHoriz : MonoBehaviour {
 
             // Spawns 6.5 to 11.5 units ahead, 2.8 to 3 units above or below the boss.
             Vector3 Spawn_Pos = new Vector3(Random.Range(6.5f, 11.5f), Random.Range(2.8f, 3f) * (Random.Range(0, 2) == 0 ? 1 : -1), 0);
-            GameObject Fish = Instantiate(Tantaccal, My_Transform.position + Spawn_Pos, Quaternion.identity);
+            GameObject Tentacle = Instantiate(Tantaccal, My_Transform.position + Spawn_Pos, Quaternion.identity);
 
-            if(Fish.transform.position.y > My_Transform.position.y)
+            if(Tentacle.transform.position.y > My_Transform.position.y)
             {
 
                 // Tentacles spawned above the boss are mirrored vertically.
-                Fish.transform.localScale = new Vector3(Fish.transform.localScale.x, Fish.transform.localScale.y * -1, 1);
+                Tentacle.transform.localScale = new Vector3(Tentacle.transform.localScale.x, Tentacle.transform.localScale.y * -1, 1);
 
             }
 

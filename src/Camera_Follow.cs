@@ -4,12 +4,12 @@ using System;
 public class Camera_Follow : MonoBehaviour
 {
 	
-	private Transform MY_tarnsform;
+	private Transform My_Transform;
 	public Camera MY_Camera;
-	private float Zero_F = 0f;
+	private float Rot_Velocity = 0f;
 	public float Rot;
 	public float Shock_Force;
-	private Vector3 Zero_V = Vector3.zero;
+	private Vector3 Move_Velocity = Vector3.zero;
 
 	public static float Rot_Target;
 	public float SmoothTime;
@@ -40,7 +40,7 @@ public class Camera_Follow : MonoBehaviour
 
 	void Start ()
 	{
-		MY_tarnsform = transform;
+		My_Transform = transform;
 		Limit_CameraX = 0;
 		Limit_CameraY = 0;
 		Rot_Target = 0;
@@ -70,11 +70,11 @@ public class Camera_Follow : MonoBehaviour
 	{
 		if (!Player_Control.Player_Die) {
 			CheckDirection ();
-			// Zero_F and Zero_V hold SmoothDamp's velocity between frames and must not be reset
+			// SmoothDamp keeps its state in these velocities between frames, so they must not be reset
 			// between calls.
-			Rot = Mathf.SmoothDamp (MY_tarnsform.eulerAngles.z, Rot_Target, ref Zero_F, TurnTime);
-			MY_tarnsform.rotation = Quaternion.Euler (0, 0, Rot);
-			MY_tarnsform.position = Vector3.SmoothDamp (MY_tarnsform.position, new Vector3 (Camera_X, Camera_Y, Camera_Z), ref Zero_V, SmoothTime);
+			Rot = Mathf.SmoothDamp (My_Transform.eulerAngles.z, Rot_Target, ref Rot_Velocity, TurnTime);
+			My_Transform.rotation = Quaternion.Euler (0, 0, Rot);
+			My_Transform.position = Vector3.SmoothDamp (My_Transform.position, new Vector3 (Camera_X, Camera_Y, Camera_Z), ref Move_Velocity, SmoothTime);
 		}
 	}
 

@@ -7,7 +7,7 @@ using UnityEngine;
 public class End_Anime : MonoBehaviour
 {
 
-    Vector3 V_Zero = Vector3.zero;
+    Vector3 Camera_Velocity = Vector3.zero;
     public float Shock_Force;
     public float SmoothTime;
     public Transform CAMERA;
@@ -26,7 +26,7 @@ public class End_Anime : MonoBehaviour
 	void Update ()
     {
 
-        CAMERA.localPosition = Vector3.SmoothDamp(CAMERA.localPosition, new Vector3(0, 0, -10), ref V_Zero, SmoothTime);
+        CAMERA.localPosition = Vector3.SmoothDamp(CAMERA.localPosition, new Vector3(0, 0, -10), ref Camera_Velocity, SmoothTime);
 
         if(ANIME.GetCurrentAnimatorStateInfo(0).IsTag("Credit"))
         {

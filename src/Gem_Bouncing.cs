@@ -150,8 +150,8 @@ public class Gem_Bouncing : MonoBehaviour {
 	}
 	void OnCollisionEnter2D (Collision2D COL)
 	{
-		int A = COL.gameObject.layer;
-		if (A == 8 || A == 9)
+		int Layer = COL.gameObject.layer;
+		if (Layer == 8 || Layer == 9)
 		{
 			if (COL.contacts [0].normal == Vector2.left || COL.contacts [0].normal == Vector2.right)
 			{

@@ -12,11 +12,11 @@ public class Ground_Spawn : MonoBehaviour {
 		// of the point's x scale.
 		for (int i = 0; i < 8; i++)
 		{
-			int num = Random.Range (0, 15);
+			int Draw_Number = Random.Range (0, 15);
 			//前半 為地板路徑
-			if (num < 4)
+			if (Draw_Number < 4)
 			{
-				GameObject Instance = Instantiate (Ground [num], Spawn_Ground [i].position, Quaternion.identity);
+				GameObject Instance = Instantiate (Ground [Draw_Number], Spawn_Ground [i].position, Quaternion.identity);
 				Instance.transform.SetParent (transform);
 				Vector2 S = Instance.transform.localScale;
 				S.x = S.x * Mathf.Sign (Spawn_Ground [i].localScale.x);
@@ -26,9 +26,9 @@ public class Ground_Spawn : MonoBehaviour {
 		for (int i = 0; i < 3; i++)
 		{
 			// Each of the 3 enemy points spawns one of two enemies with chance 1 in 6.
-			int num = Random.Range (0, 6);
+			int Draw_Number = Random.Range (0, 6);
 			//後半 為敵人路徑
-			if (num == 1)
+			if (Draw_Number == 1)
 			{
 				int Which = Random.Range (0, 2);
 				Instantiate (Enermy [Which], Spawn_Enermy[i].position, Quaternion.identity);

@@ -18,10 +18,10 @@ public class Level_Collider4Enermy : MonoBehaviour {
 			{
 				Vector3 V = Velocity;
 				V.x *= Random.Range (0, 2) == 1 ? 1 : -1;
-				Rigidbody2D rigidbody2D = Target.GetComponent<Rigidbody2D> ();
-				if (rigidbody2D != null)
+				Rigidbody2D RIGID = Target.GetComponent<Rigidbody2D> ();
+				if (RIGID != null)
 				{
-					rigidbody2D.velocity = V;
+					RIGID.velocity = V;
 				}
 			}
 		}

@@ -446,16 +446,16 @@ public class PausePatten : MonoBehaviour
     //項鍊重製
     void Necklace_Reset()
     {
-        foreach (Image Necklace1 in Necklace_GemPos)
+        foreach (Image GemPos in Necklace_GemPos)
         {
             // "Gem (7)" stays visible through a reset; every other slot is hidden.
-            if (Necklace1.gameObject.name == "Gem (7)")
+            if (GemPos.gameObject.name == "Gem (7)")
             {
                 continue;
             }
             else
             {
-                Necklace1.enabled = false;
+                GemPos.enabled = false;
             }
         }        
     }
@@ -467,36 +467,36 @@ public class PausePatten : MonoBehaviour
     {
         // Takes off the 0.01 storage offset; a value of 0 or below is applied unchanged. The alpha
         // comes from the static Button_Alpha field, not the argument.
-        float AlphA = -0.01f;
+        float Alpha_Offset = -0.01f;
         if (Alpha <= 0)
         {
-            AlphA = 0f;
+            Alpha_Offset = 0f;
         }
 
         for(int i = 0; i < ButtonS.Length; i++)
         {
-            ButtonS[i].color = new Color(ButtonS[i].color.r, ButtonS[i].color.g, ButtonS[i].color.b, Button_Alpha + AlphA);            
+            ButtonS[i].color = new Color(ButtonS[i].color.r, ButtonS[i].color.g, ButtonS[i].color.b, Button_Alpha + Alpha_Offset);            
         }
     }   
     //設定ＳＥ音量
     void SEVolume_Change(float Volume)
     {
-        float VolumE = -0.01f;
+        float Volume_Offset = -0.01f;
         if(Volume <= 0)
         {
-            VolumE = 0f;
+            Volume_Offset = 0f;
         }
-        SoundManger.Instance.AudioSource_SE.volume = Volume + VolumE;        
+        SoundManger.Instance.AudioSource_SE.volume = Volume + Volume_Offset;        
     }
     //設定ＢＧＭ音量
     void BGMVolume_Change(float Volume)
     {
-        float VolumE = -0.01f;
+        float Volume_Offset = -0.01f;
         if (Volume <= 0)
         {
-            VolumE = 0f;            
+            Volume_Offset = 0f;            
         }
-        SoundManger.Instance.AudioSource_BGM.volume = Volume + VolumE;        
+        SoundManger.Instance.AudioSource_BGM.volume = Volume + Volume_Offset;        
     }
 
 

@@ -50,19 +50,19 @@ public class Snapshot : MonoBehaviour
 		//儲存圖片(檔名)
 		if (Directory.Exists(path))
 		{
-			File.WriteAllBytes(path + fileName + Subfix() + GetFormat(), bytes);
+			File.WriteAllBytes(path + fileName + Suffix() + GetFormat(), bytes);
 		}
 		else
 		{
 			Directory.CreateDirectory(path);
-			File.WriteAllBytes(path + fileName + Subfix() + GetFormat(), bytes);
+			File.WriteAllBytes(path + fileName + Suffix() + GetFormat(), bytes);
 		}
 	}
 
 	/// <summary>
 	/// .000
 	/// </summary>
-	private string Subfix()
+	private string Suffix()
 	{
 		// Picks the first free number from startIndex, three digits wide: Snapshot_000.png, then
 		// Snapshot_001.png.
