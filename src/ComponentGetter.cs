@@ -55,7 +55,7 @@ public class ComponentGetter : MonoBehaviour
 		Pool_RunDust = GameObject.Find ("SwimmingPool_RunDust").GetComponent<ObjectPool> ();
 		Pool_EffectSlash = GameObject.Find ("SwimmingPool_EffectSlash").GetComponent<ObjectPool> ();
 		// Enermy_Dachi_Name needs at least 15 entries, matching the 15 slots of Pool_EnermyDachi.
-		for (int i = 0; i <= 14; i++) {
+		for (int i = 0; i < Pool_EnermyDachi.Length; i++) {
 			Pool_EnermyDachi [i] = GameObject.Find ("SwimmingPool_Enermy_" + Enermy_Dachi_Name [i]).GetComponent<ObjectPool> ();
 		}
 		Pool_DmgBall = GameObject.Find ("SwimmingPool_DmgBall").GetComponent<ObjectPool> ();
